@@ -1,0 +1,62 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Follows the player each physics step; t is the lerp fraction per step, so 0 never moves and 1
+/// snaps.
+/// </summary>
+public class CameraObj : MonoBehaviour
+{
+    private GameController gameController;
+    // Start is called before the first frame update
+
+    public Transform target;
+    public float t;
+    public float radius = 10;
+    public float duration = 1f;
+
+    private float xx;
+    private float yy;
+
+    public AnimationCurve curve;
+
+    void Start()
+    {
+        gameController = FindObjectOfType<GameController>();
+        target = FindObjectOfType<Player_Main>().gameObject.transform;
+        transform.position = target.position;
+    }
+
+    private void FixedUpdate()
+    {
+        var potentialTargetX = target.position.x;
+        var potentialTargetY = target.position.y;
+        // xx and yy are kept within radius of the target on each axis; with radius 10 and target x
+        // 3, xx stays in -7 to 13.
+        xx = Mathf.Clamp(xx, potentialTargetX - radius, potentialTargetX + radius);
+        yy = Mathf.Clamp(yy, potentialTargetY - radius, potentialTargetY + radius);
+        Vector3 original = transform.position;
+        Vector3 goTo = new Vector3(xx, yy, 0f);
+        transform.position = Vector3.Lerp(original, goTo, t);
+    }
+
+    public void CameraShake()
+    {
+        IEnumerator a = CameraShake_Cor();
+        StartCoroutine(a);
+    }
+    IEnumerator CameraShake_Cor()
+    {
+        float elapseTime = 0;
+        // Runs for duration seconds, sampling the curve from 0 to 1 over that time.
+        while (elapseTime < duration)
+        {
+            elapseTime += Time.deltaTime;
+            var strength = curve.Evaluate(elapseTime / duration);
+            var rand = Random.insideUnitSphere;
+            Debug.Log("Shake");
+            yield return null;
+        }
+    }
+}
