@@ -74,6 +74,7 @@ public class JobTests
         Assert.True(main.collisionScript.squareCollider.enabled);
         Assert.False(main.collisionScript.originCollider.enabled);
         Assert.Equal(main.moveScript.S_Mass, main.Rigidbody2D.mass);
+        Assert.Equal(main.moveScript.S_gravity, main.Rigidbody2D.gravityScale);
         Assert.False(block.activeSelf);
         Assert.Equal(3f, main.transform.position.x, 3);
 

@@ -48,7 +48,6 @@ static class Play
     {
         Frames(20, KeyCode.D);
         Frames(1, KeyCode.J);
-        Frames(1);
         return Get<Player_Main>("player");
     }
 }
