@@ -77,7 +77,7 @@ namespace UnityEngine
         private static MonoBehaviour Unawoken() => Active().FirstOrDefault(b => !b.awoken);
 
         private static List<MonoBehaviour> Active() =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+            GameObject.ActiveComponents().OfType<MonoBehaviour>().ToList();
 
         private static void Each(string message)
         {

@@ -39,8 +39,7 @@ namespace UnityEngine
         // The array's element type is the type asked for, so it casts to that type's array.
         public static Object[] FindObjectsOfType(Type type)
         {
-            Component[] found = GameObject.all.Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
+            Component[] found = GameObject.ActiveComponents().Where(type.IsInstanceOfType).ToArray();
             Array result = Array.CreateInstance(type, found.Length);
             Array.Copy(found, result, found.Length);
             return (Object[])result;
@@ -97,6 +96,10 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
                 behaviour.Call(methodName, value);
         }
+
+        // The components of every object active in the hierarchy, in the order they were made.
+        internal static IEnumerable<Component> ActiveComponents() =>
+            all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).ToList();
 
         internal IEnumerable<GameObject> Tree() =>
             new[] { this }.Concat(transform.children.ToList().SelectMany(child => child.gameObject.Tree()));

@@ -63,7 +63,7 @@ namespace UnityEngine
         // OnTriggerEnter2D, on both sides.
         internal static void Step()
         {
-            foreach (Collider2D c in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>())
+            foreach (Collider2D c in GameObject.ActiveComponents().OfType<Collider2D>())
                 c.Sync();
             List<Collider2D> live = Live().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
@@ -89,7 +89,7 @@ namespace UnityEngine
         }
 
         private static IEnumerable<Collider2D> Live() =>
-            GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabled);
+            GameObject.ActiveComponents().OfType<Collider2D>().Where(c => c.enabled);
 
         private static Collider2D[] Query(Vector2 point, Vector2 half, float radius, int layerMask) =>
             Live().Where(c => (layerMask & 1 << c.gameObject.layer) != 0 && Overlap(point, half, radius, c)).ToArray();
