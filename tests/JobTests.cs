@@ -173,10 +173,7 @@ public class JobTests
         Assert.False(bullets.isPlaying);
 
         Load(1);
-        Player_Main main = TakeSquare();
-        main.Rigidbody2D.velocity = new Vector2(0, -5);
-        Place("player", 0, 6.5f);
-        Frames(1);
+        FallOnTurret(TakeSquare(), 5);
         Assert.Null(Find("turret"));
         Assert.Equal(1, CountActive("turret boom"));
     }

@@ -43,6 +43,14 @@ static class Play
 
     public static void Place(string name, float x, float y) => Find(name).transform.position = new Vector3(x, y, 0);
 
+    // A fall as gravity would give it: the player comes down onto the turret at that speed.
+    public static void FallOnTurret(Player_Main main, float speed)
+    {
+        main.Rigidbody2D.velocity = new Vector2(0, -speed);
+        Place("player", 0, 6.5f);
+        Frames(1);
+    }
+
     // Walks right from the start to the square block and takes it.
     public static Player_Main TakeSquare()
     {

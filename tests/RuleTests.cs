@@ -105,17 +105,13 @@ public class RuleTests
     {
         Load(1);
         Player_Main main = TakeSquare();
-        main.Rigidbody2D.velocity = new Vector2(0, -4.9f);
-        Place("player", 0, 6.5f);
-        Frames(1);
+        FallOnTurret(main, 4.9f);
         Assert.NotNull(Find("turret"));
 
         Place("player", 0, 9);
         Frames(1, KeyCode.K);
         Assert.Equal(Player_Main.form.circle, main.FORM);
-        main.Rigidbody2D.velocity = new Vector2(0, -50);
-        Place("player", 0, 6.5f);
-        Frames(1);
+        FallOnTurret(main, 50);
         Assert.NotNull(Find("turret"));
     }
 
