@@ -72,6 +72,8 @@ public class Block : MonoBehaviour
     }
     public void TakeDamege()
     {
+        if (life <= 0)
+            return;
         life--;
         // At zero life the block explodes instead of looking up a sprite, which would index -1.
         if (life <= 0)

@@ -26,6 +26,8 @@ public class CameraObj : MonoBehaviour
         gameController = FindObjectOfType<GameController>();
         target = FindObjectOfType<Player_Main>().gameObject.transform;
         transform.position = target.position;
+        xx = target.position.x;
+        yy = target.position.y;
     }
 
     private void FixedUpdate()

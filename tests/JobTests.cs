@@ -321,6 +321,14 @@ public class JobTests
         Assert.Equal(0.2f, cameraObj.position.x, 3);
         Frames(1);
         Assert.Equal(0.38f, cameraObj.position.x, 3);
+
+        // A camera that starts with the player away from the origin stays on the player.
+        Place("player", -10, 0);
+        CameraObj late = new GameObject("late camera").AddComponent<CameraObj>();
+        late.t = 0.1f;
+        late.radius = 3;
+        Frames(1);
+        Assert.Equal(-10f, late.transform.position.x, 3);
     }
 
     [Fact]
