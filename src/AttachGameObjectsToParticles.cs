@@ -35,9 +35,7 @@ public class AttachGameObjectsToParticles : MonoBehaviour
             m_Instances.Add(Instantiate(m_Prefab, transform));
         }
 
-        // True when the system simulates in world space, in which case particle positions are
-        // world coordinates.
-        bool local = m_ParticleSystem.main.simulationSpace == ParticleSystemSimulationSpace.World ;
+        bool worldSpace = m_ParticleSystem.main.simulationSpace == ParticleSystemSimulationSpace.World ;
 
         for (int i = 0; i < m_Instances.Count; i++)
         {
@@ -45,7 +43,7 @@ public class AttachGameObjectsToParticles : MonoBehaviour
             {
                 // World-space particles set the world position; local-space particles set the
                 // position relative to this parent.
-                if (local) 
+                if (worldSpace) 
                     m_Instances[i].transform.position = m_Particles[i].position ;
                 else
                     m_Instances[i].transform.localPosition = m_Particles[i].position;
