@@ -16,8 +16,8 @@ public class CameraObj : MonoBehaviour
     public float radius = 10;
     public float duration = 1f;
 
-    private float xx;
-    private float yy;
+    private float goalX;
+    private float goalY;
 
     public AnimationCurve curve;
 
@@ -26,20 +26,20 @@ public class CameraObj : MonoBehaviour
         gameController = FindObjectOfType<GameController>();
         target = FindObjectOfType<Player_Main>().gameObject.transform;
         transform.position = target.position;
-        xx = target.position.x;
-        yy = target.position.y;
+        goalX = target.position.x;
+        goalY = target.position.y;
     }
 
     private void FixedUpdate()
     {
         var potentialTargetX = target.position.x;
         var potentialTargetY = target.position.y;
-        // xx and yy are kept within radius of the target on each axis; with radius 10 and target x
-        // 3, xx stays in -7 to 13.
-        xx = Mathf.Clamp(xx, potentialTargetX - radius, potentialTargetX + radius);
-        yy = Mathf.Clamp(yy, potentialTargetY - radius, potentialTargetY + radius);
+        // The goal is kept within radius of the target on each axis; with radius 10 and target x
+        // 3, goalX stays in -7 to 13.
+        goalX = Mathf.Clamp(goalX, potentialTargetX - radius, potentialTargetX + radius);
+        goalY = Mathf.Clamp(goalY, potentialTargetY - radius, potentialTargetY + radius);
         Vector3 original = transform.position;
-        Vector3 goTo = new Vector3(xx, yy, 0f);
+        Vector3 goTo = new Vector3(goalX, goalY, 0f);
         transform.position = Vector3.Lerp(original, goTo, t);
     }
 
