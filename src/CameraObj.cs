@@ -45,8 +45,7 @@ public class CameraObj : MonoBehaviour
 
     public void CameraShake()
     {
-        IEnumerator a = CameraShake_Cor();
-        StartCoroutine(a);
+        StartCoroutine(CameraShake_Cor());
     }
     IEnumerator CameraShake_Cor()
     {
