@@ -155,7 +155,7 @@ public class Player_Movement : MonoBehaviour
 
 
         // Picks the direction with the fewest steps out; ties go to up, then down, left and right.
-        int min = Mathf.Min(new int[] { up, down, left, right });
+        int min = Mathf.Min(up, down, left, right);
 
         if (min == up)
             vec = new Vector2(0, min);
